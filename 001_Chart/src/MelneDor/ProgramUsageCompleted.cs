@@ -1,0 +1,10 @@
+using System.Web.Services;
+using System.Web.Services.Protocols;
+using System.Xml.Serialization;
+
+namespace Chart.MelneDor 
+{
+	/// <remarks/>
+	[System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.42")]
+	public delegate void ProgramUsageCompletedEventHandler(object sender, ProgramUsageCompletedEventArgs e);
+}

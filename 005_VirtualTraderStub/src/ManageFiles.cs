@@ -1,0 +1,136 @@
+using System;
+using System.Net;
+using System.IO;
+using System.Xml;
+using System.Xml.Serialization;
+using System.Configuration;
+
+namespace VirtualTraderStub
+{
+	public class ManageFiles
+	{
+        private WebClient _client = new WebClient();
+        private FileList _fileList;
+        private string _url;
+
+
+        public ManageFiles()
+		{
+            _url = ConfigurationManager.AppSettings["WebURL"];
+            getFileList();
+		}
+
+        private void getFileList()
+        {
+            string fileName = ConfigurationManager.AppSettings["Manafest"];
+            string FileToGet = string.Format("{0}{1}", _url, fileName);
+            Stream stream = _client.OpenRead(FileToGet);
+
+            XmlSerializer serializer = new XmlSerializer(typeof(FileList));
+            XmlReaderSettings settings = new XmlReaderSettings();
+            settings.DtdProcessing = DtdProcessing.Ignore;
+            settings.XmlResolver = null;
+            XmlReader reader = XmlReader.Create(stream, settings);
+            _fileList = (FileList)serializer.Deserialize(reader);
+            stream.Close();            
+        }
+
+        public void DownLoadFiles()
+        {
+            foreach (MyFile file in _fileList.MyFiles)
+            {
+                if (!File.Exists(file.Name))
+                {
+                    downLoadFile(file);
+                }
+                else
+                {
+                    if (File.GetLastWriteTime(file.Name) < file.LastUpdated)
+                    {
+                        downLoadFile(file);
+                    }
+                }
+            }
+        }
+
+        private void downLoadFile(MyFile file)
+        {
+            try
+            {
+                if (!isWithinWorkingFolder(file.Name))
+                {
+                    return;
+                }
+                string FileToGet = string.Format("{0}{1}", file.URL, file.Name);
+                string targetFileName = file.Name;
+                _client.DownloadFile(FileToGet, targetFileName);
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        private static bool isWithinWorkingFolder(string name)
+        {
+            if (string.IsNullOrEmpty(name))
+            {
+                return false;
+            }
+            string baseDir = Path.GetFullPath(Directory.GetCurrentDirectory());
+            if (!baseDir.EndsWith(Path.DirectorySeparatorChar.ToString()))
+            {
+                baseDir += Path.DirectorySeparatorChar;
+            }
+            string fullPath = Path.GetFullPath(Path.Combine(baseDir, name));
+            return fullPath.StartsWith(baseDir, StringComparison.OrdinalIgnoreCase);
+        }
+	}
+
+    [XmlRoot("fileList")]
+    public class FileList
+    {
+        private System.Collections.ArrayList listFiles;
+        public string StorageURL = string.Empty;
+
+        public FileList()
+        {
+            // initialization
+            listFiles = new System.Collections.ArrayList();
+        }
+
+        [XmlElement("file")]
+        public MyFile[] MyFiles
+        {
+            get
+            {
+                // copy the entire list to a new array
+                MyFile[] fileCases = new MyFile[listFiles.Count];
+                listFiles.CopyTo(fileCases);
+                return fileCases;
+            }
+            set
+            {
+                if (value == null) return;
+                MyFile[] fileCases = (MyFile[])value;
+                // clear the existing list and add all elements back
+                listFiles.Clear();
+                foreach (MyFile fileCase in fileCases)
+                    listFiles.Add(fileCase);
+
+            }
+        }
+
+        public int AddItem(MyFile file)
+        {
+            return listFiles.Add(file);
+        }
+    }
+
+    [Serializable()]
+    public struct MyFile
+    {
+        public string URL;
+        public string Name;
+        public DateTime LastUpdated;
+    }
+}

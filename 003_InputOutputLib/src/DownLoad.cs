@@ -121,9 +121,8 @@ namespace InputOutputLib
 		{
 			foreach(string symbol in _stockData.Keys)
 			{
-				// The values in _stockData are Stock objects, so this cast assumes an ArrayList is
-				// stored there.
-				ArrayList stockPoints=(ArrayList)_stockData[symbol];
+				// The values in _stockData are Stock objects; their points are written.
+				ArrayList stockPoints=((Stock)_stockData[symbol]).StockPoints;
 				Writer writer=new Writer(System.IO.Directory.GetCurrentDirectory());
 				writer.WriteFile(stockPoints, symbol);
 			}

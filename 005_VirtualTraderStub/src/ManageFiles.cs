@@ -4,10 +4,11 @@ using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Configuration;
+using InstallerInterfaces;
 
 namespace VirtualTraderStub
 {
-	public class ManageFiles
+	public class ManageFiles : IDownLoader
 	{
         private WebClient _client = new WebClient();
         private FileList _fileList;
@@ -24,8 +25,11 @@ namespace VirtualTraderStub
         {
             string fileName = ConfigurationManager.AppSettings["Manafest"];
             string FileToGet = string.Format("{0}{1}", _url, fileName);
-            Stream stream = _client.OpenRead(FileToGet);
+            getFileList(_client.OpenRead(FileToGet));
+        }
 
+        private void getFileList(Stream stream)
+        {
             XmlSerializer serializer = new XmlSerializer(typeof(FileList));
             XmlReaderSettings settings = new XmlReaderSettings();
             settings.DtdProcessing = DtdProcessing.Ignore;
@@ -33,6 +37,12 @@ namespace VirtualTraderStub
             XmlReader reader = XmlReader.Create(stream, settings);
             _fileList = (FileList)serializer.Deserialize(reader);
             stream.Close();            
+        }
+
+        public void DownLoadFiles(Stream stream)
+        {
+            getFileList(stream);
+            DownLoadFiles();
         }
 
         public void DownLoadFiles()

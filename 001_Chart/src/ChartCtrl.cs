@@ -14,7 +14,6 @@ namespace Chart
 	/// </summary>
 	public class ChartCtrl : System.Windows.Forms.UserControl
 	{
-		private DataPointInfo dataPointInfo1;
 		private int _pos ;
 		private string _symbol;
 		private bool _isGraph = false ;
@@ -35,7 +34,7 @@ namespace Chart
 			}
 		}
 
-		private ChartOptions _chartOptionsObj ;
+		private ChartLib.ChartOptions _chartOptionsObj ;
 		private ArrayList _trendLines = new ArrayList();
 		private Bitmap _drawingArea ;
 		/// <summary>
@@ -43,7 +42,7 @@ namespace Chart
 		/// never pile up.
 		/// </summary>
 		private Bitmap _orig_drawingArea ;
-		private ChartLayout _chartLayout = ChartLayout.TEN_DAY ;
+		private ChartLayout _chartLayout = ChartLayout.PriceOnly ;
 		private ArrayList _priceInfoForms = new ArrayList() ;
 		private MouseLine _mouseLine ;
 
@@ -65,7 +64,7 @@ namespace Chart
 			}
 		}
 
-		public ChartOptions ChartOptionsObj
+		public ChartLib.ChartOptions ChartOptionsObj
 		{
 			set
 			{
@@ -85,15 +84,15 @@ namespace Chart
 			{
 				_dateType = value ;
 
-				if ( _dateType == DateType.DAILY )
+				if ( _dateType == DateType.DAY )
 				{
 					_dateTypeString = "d";
 				}
-				if ( DateType.WEEKLY == _dateType )
+				if ( DateType.WEEK == _dateType )
 				{
 					_dateTypeString = "w" ;
 				}
-				if ( DateType.MONTHLY == _dateType )
+				if ( DateType.MONTH == _dateType )
 				{
 					_dateTypeString = "m" ;
 				}
@@ -165,7 +164,7 @@ namespace Chart
 			ArrayList stocks;
 			ManageScreenView manageInfo;
 
-			if ( DateType.WEEKLY == _dateType )
+			if ( DateType.WEEK == _dateType )
 			{
 				StockDataConverter stockDataConverter = new StockDataConverter( _stockPoints ) ;
 				// The week series ends at the current position, so its last index plays the role
@@ -183,7 +182,7 @@ namespace Chart
 					graphics,
 					_trendLines ) ;
 			}
-			else if ( DateType.MONTHLY == _dateType )
+			else if ( DateType.MONTH == _dateType )
 			{
 				StockDataConverter stockDataConverter = new StockDataConverter( _stockPoints ) ;
 				stocks = stockDataConverter.GetMonthData( _pos );
@@ -243,17 +242,17 @@ namespace Chart
 		{
 			_isGraph = true ;
 
-			if ( _dateType == DateType.DAILY )
+			if ( _dateType == DateType.DAY )
 			{
 				// Calendar span for the requested trading days at five per week: 200 points go
 				// back 200*7/5 = 280 days.
 				_startDateGraph = System.DateTime.Now.AddDays( -_numberOfPoints*7/5);
 			}
-			else if ( _dateType == DateType.MONTHLY )
+			else if ( _dateType == DateType.MONTH )
 			{
 				_startDateGraph =  System.DateTime.Now.AddMonths( -_numberOfPoints);
 			}
-			else if ( _dateType == DateType.WEEKLY )
+			else if ( _dateType == DateType.WEEK )
 			{
 				_startDateGraph =  System.DateTime.Now.AddDays( -_numberOfPoints*7);
 			}

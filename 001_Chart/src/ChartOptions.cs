@@ -110,11 +110,11 @@ namespace Chart
 		private void setChartLayoutOption ()
 		{
 			if (this.rdPriceOnly.Checked)
-				this._chartLayout = ChartLayout.Price;
+				this._chartLayout = ChartLayout.PriceOnly;
 			if (this.rdWithRSI.Checked)
-				this._chartLayout = ChartLayout.RSI;
+				this._chartLayout = ChartLayout.WithRSI;
 			if (this.rdWithVolume.Checked)
-				this._chartLayout = ChartLayout.Volume;
+				this._chartLayout = ChartLayout.WithVolume;
 
 			OnChartLayoutSelectorChanged(new ChartLayoutArg (this._chartLayout));
 		}
@@ -367,10 +367,10 @@ namespace Chart
 		{
 			get
 			{
-				if (rdDay.Checked) return ChartLib.DateType.Day;
-				else if (rdMonth.Checked) return ChartLib.DateType.Month;
-				else if (rdWeek.Checked) return ChartLib.DateType.Week;
-				else return ChartLib.DateType.Day;
+				if (rdDay.Checked) return ChartLib.DateType.DAY;
+				else if (rdMonth.Checked) return ChartLib.DateType.MONTH;
+				else if (rdWeek.Checked) return ChartLib.DateType.WEEK;
+				else return ChartLib.DateType.DAY;
 			}
 		}
 

@@ -70,6 +70,7 @@ namespace Chart
             this.buttonPay.TabIndex = 0;
             this.buttonPay.Text = "Pay Now";
             this.buttonPay.UseVisualStyleBackColor = true;
+            this.buttonPay.Click += new System.EventHandler(this.buttonPay_Click);
             // 
             // panelWebServiceError
             // 
@@ -115,8 +116,13 @@ namespace Chart
             // FormPayPalOld
             // 
             this.ClientSize = new System.Drawing.Size(976, 596);
+            this.Controls.Add(this.panelContactingWebService);
+            this.Controls.Add(this.panelWebServiceError);
+            this.Controls.Add(this.panelPay);
             this.Name = "FormPayPal";
+            this.Load += new System.EventHandler(this.FormPayPal_Load);
             this.Load += new System.EventHandler(this.FormPayPal_Load_1);
+            this.Shown += new System.EventHandler(this.FormPayPal_Shown);
             this.panelPay.ResumeLayout(false);
             this.panelPay.PerformLayout();
             this.panelWebServiceError.ResumeLayout(false);

@@ -104,8 +104,8 @@ namespace Chart
 
 		private void selectFirstRow()
 		{
-			// CurrentRowIndex is -1 when the grid has no rows, so nothing is selected then.
-			if ( dataGrid1.CurrentRowIndex > -1 )
+			// Nothing is selected when there are no orders (Mono leaves CurrentRowIndex at 0 then).
+			if ( dataGrid1.CurrentRowIndex > -1 && Manager.Orders.Count > 0 )
 			{
 				dataGrid1.Select( 0 ) ;
 			}

@@ -162,7 +162,8 @@ public sealed class QuoteServer : IDisposable
     public void Dispose() { _standIn.Dispose(); }
 }
 
-public class DownloadTests : IClassFixture<QuoteServer>
+[Collection("Quotes")]
+public class DownloadTests
 {
     private static readonly DateTime Start = new DateTime(2026, 3, 2);
 

@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Chart;
@@ -23,5 +25,142 @@ public class TradingTests
             Assert.True(Ui.Get<bool>(Ui.Find<ChartCtrl>(form, "chartCtrl1"), "_isGraph"));
             Assert.Equal("Last: " + current.close.ToString("#.00"), Ui.Find<Label>(form, "lblLast").Text);
         }
+    }
+
+    [Fact]
+    public void AnUnknownSymbolShowsTheErrorInTheLoadingWindow()
+    {
+        using (Form1 form = Ui.Start())
+        {
+            string error = null;
+            Manager.Symbols.Add("NOSUCH");
+            form.LoadSymbolListBox();
+            Ui.Dismissing(() => Ui.Find<ListBox>(form, "lstSymbols").SelectedItem = "NOSUCH", dialog =>
+            {
+                TextBox results = Ui.Find<TextBox>(dialog, "txtResults");
+                for (int i = 0; i < 50 && !results.Visible; i++) { Application.DoEvents(); System.Threading.Thread.Sleep(100); }
+                error = results.Text;
+            });
+            Assert.Equal("No Data returned from Yahoo", error);
+            Assert.Null(Manager.GetStock("NOSUCH"));
+        }
+    }
+
+    [Fact]
+    public void MarketOrdersFillAtTheCloseAndWrongOrdersAreRefused()
+    {
+        using (Form1 form = Ui.Start("ACME"))
+        {
+            Assert.Equal("Bought 100 shares of ACME at 67.81", Submit(form, OrderAction.Buy, OrderType.Market, 100));
+            float cash = 100000f - 6781f - Manager.Fee;
+            Assert.Equal(cash, Manager.Balance.BalanceGet, 2);
+            Assert.Equal("Order Failed: Not Enough Shares To Sell", Submit(form, OrderAction.Sell, OrderType.Market, 101));
+            Assert.Equal("Order Failed: Not Enough Shares Sold Short To Cover", Submit(form, OrderAction.BuyToCover, OrderType.Market, 1));
+            Assert.Equal("Order Failed: Insufficient Funds To Buy Shares", Submit(form, OrderAction.Buy, OrderType.Market, 2000));
+            Assert.Equal("Order Failed: current price is below limit price; use a market order instead", Submit(form, OrderAction.Buy, OrderType.Limit, 1, 70f));
+            Assert.Equal("Order Failed: current price is above stop price; use a market order instead", Submit(form, OrderAction.Buy, OrderType.Stop, 1, 60f));
+            Assert.Equal("Order Failed: current price is below stop price; use a market order instead", Submit(form, OrderAction.SellShort, OrderType.Stop, 1, 70f));
+            Assert.Equal(cash, Manager.Balance.BalanceGet, 2);
+            Assert.Empty(Manager.Orders);
+            Assert.Equal(100, Manager.Positions.GetPosition("ACME", OrderAction.Buy).Shares);
+        }
+    }
+
+    [Fact]
+    public void NextDayFillsPendingOrdersAndAppliesDividendsAndSplits()
+    {
+        using (Form1 form = Ui.Start("BOLT", "ACME"))
+        {
+            Submit(form, OrderAction.Buy, OrderType.Market, 100);
+            Assert.Equal("Order Submitted", Submit(form, OrderAction.Buy, OrderType.Stop, 50, 69f));
+            Assert.Equal("Order Submitted", Submit(form, OrderAction.Sell, OrderType.Limit, 100, 69.5f));
+            Ui.Find<ListBox>(form, "lstSymbols").SelectedItem = "BOLT";
+            Submit(form, OrderAction.Buy, OrderType.Market, 100);
+            Assert.Equal(2, Manager.Orders.Count);
+
+            Button nextDay = Ui.Find<Button>(form, "btnNextDay");
+            nextDay.PerformClick();
+            Assert.Empty(Manager.Orders);
+            Assert.Equal(50, Manager.Positions.GetPosition("ACME", OrderAction.Buy).Shares);
+            nextDay.PerformClick();
+            nextDay.PerformClick();
+            Assert.Equal(200, Manager.Positions.GetPosition("BOLT", OrderAction.Buy).Shares);
+            double cash = 100000 - 6781 - 10424 + 6950 - 3450 + 0.25 * 50 - 4 * Manager.Fee;
+            Assert.Equal(cash, Manager.Balance.BalanceGet, 1);
+            Assert.Equal(2, Manager.History.Records.Count);
+
+            DataTable positions = (DataTable)Ui.Find<DataGridView>(form, "gridPositions").DataSource;
+            Assert.Equal(new[] { "ACME 50", "BOLT 200" }, positions.Rows.Cast<DataRow>().Select(r => r["Symbol"] + " " + r["Qty"]).OrderBy(r => r));
+            Assert.Equal("Date: " + new DateTime(2026, 3, 5).ToShortDateString(), Ui.Find<Label>(form, "lblDate").Text);
+            Assert.Equal("Balance: " + Manager.Balance.GetBalanceFormat(), Ui.Find<Label>(form, "lblBalance").Text);
+            Assert.Equal("Net Worth: " + Manager.Balance.GetNetWorthFormat(), Ui.Find<Label>(form, "lblNetWorth").Text);
+        }
+    }
+
+    [Fact]
+    public void CancellingAnOpenOrderRemovesIt()
+    {
+        using (Form1 form = Ui.Start("ACME"))
+        {
+            Ui.Find<TabControl>(form, "tabControl1").SelectedIndex = 1;
+            Submit(form, OrderAction.Buy, OrderType.Stop, 10, 69f);
+            ctrlOpenOrders openOrders = Ui.Find<ctrlOpenOrders>(form, "ctrlOpenOrders1");
+            DataGrid grid = Ui.Get<DataGrid>(openOrders, "dataGrid1");
+            Assert.Equal(1, ((DataView)grid.DataSource).Count);
+            Ui.Get<Button>(openOrders, "btnCancel").PerformClick();
+            Assert.Empty(Manager.Orders);
+            Assert.Equal(0, ((DataView)grid.DataSource).Count);
+        }
+    }
+
+    [Fact]
+    public void LongAndShortSidesAreSeparatePositions()
+    {
+        using (Form1 form = Ui.Start("ACME"))
+        {
+            Submit(form, OrderAction.Buy, OrderType.Market, 10);
+            Assert.Equal("Sold Short 5 shares of ACME at 67.81", Submit(form, OrderAction.SellShort, OrderType.Market, 5));
+            Assert.Equal(-5, Manager.Positions.GetPosition("ACME", OrderAction.BuyToCover).Shares);
+            Assert.Equal("Bought to Cover 5 shares of ACME at 67.81", Submit(form, OrderAction.BuyToCover, OrderType.Market, 5));
+            Assert.Null(Manager.Positions.GetPosition("ACME", OrderAction.SellShort));
+            Assert.Equal(10, Manager.Positions.GetPosition("ACME", OrderAction.Sell).Shares);
+        }
+    }
+
+    [Fact]
+    public void TheClockSkipsWeekendsAndADayWithoutDataIsNotProcessedTwice()
+    {
+        IncrStocks clock = new IncrStocks(new DateTime(2026, 3, 6));
+        clock.IncrementDate(new DAY(1));
+        Assert.Equal(new DateTime(2026, 3, 9), clock.CurrentDate);
+
+        using (Form1 form = Ui.Start())
+        {
+            var points = new ArrayList();
+            foreach (int day in new[] { 2, 3 })
+                points.Add(new StockPoint { date = new DateTime(2026, 3, day), open = 10, high = 10, low = 10, close = 10, adjClose = 10, volume = 1, Pos = points.Count });
+            var dividends = new Hashtable { { new DateTime(2026, 3, 3), new DivPoint(new DateTime(2026, 3, 3), 1f) } };
+            Manager.Stocks.Add("TEST", new Stock("TEST", points, dividends));
+            Manager.Symbols.Add("TEST");
+            form.LoadSymbolListBox();
+            Ui.Find<ListBox>(form, "lstSymbols").SelectedItem = "TEST";
+            Submit(form, OrderAction.Buy, OrderType.Market, 10);
+            Button nextDay = Ui.Find<Button>(form, "btnNextDay");
+            nextDay.PerformClick();
+            float cash = Manager.Balance.BalanceGet;
+            Assert.Equal(100000f - 100f - Manager.Fee + 10f, cash, 2);
+            nextDay.PerformClick();
+            Assert.Equal(cash, Manager.Balance.BalanceGet);
+        }
+    }
+
+    private static string Submit(Form1 form, OrderAction action, OrderType type, int shares, float price = 0)
+    {
+        Ui.Find<ComboBox>(form, "cmbAction").SelectedItem = action;
+        Ui.Find<ComboBox>(form, "cmbType").SelectedItem = type;
+        Ui.Find<TextBox>(form, "txtShares").Text = shares.ToString();
+        Ui.Find<TextBox>(form, "txtPrice").Text = price.ToString();
+        Ui.Find<Button>(form, "btnSubmit").PerformClick();
+        return Ui.Find<Label>(form, "lblStatus").Text;
     }
 }

@@ -126,20 +126,21 @@ public class UpdaterTests : IDisposable
         AppDomain.CurrentDomain.SetData("result", string.Format("{0} {1} {2}", list.MyFiles.Length, file.Name, DateTime.Now - file.LastUpdated < TimeSpan.FromMinutes(1)));
     }
 
-    // A temp copy of the updater's build output folder, as built, with one setting changed.
+    // A temp copy of the updater's build output folder, with the program stand-in at ProgramPath
+    // and one more setting changed.
     private string CopyUpdater(string key, string value)
     {
         string outDir = Path.Combine(StandIn.Root, "005_VirtualTraderStub", Bin.Substring(Path.Combine(StandIn.Root, "tests").Length + 1));
         string dir = Directory.CreateDirectory(Path.Combine(_temp, "updater")).FullName;
-        foreach (string name in new[] { "VirtualTraderStub.exe", "VirtualTraderStub.exe.config", "InstallerInterfaces.dll", "ProgramStandIn.sh" })
+        foreach (string name in new[] { "VirtualTraderStub.exe", "VirtualTraderStub.exe.config", "InstallerInterfaces.dll" })
             File.Copy(Path.Combine(outDir, name), Path.Combine(dir, name));
+        File.Copy(Path.Combine(StandIn.Root, "tests", "ProgramStandIn.sh"), Path.Combine(dir, "ProgramStandIn.sh"));
+        string config = Path.Combine(dir, "VirtualTraderStub.exe.config");
+        XDocument doc = XDocument.Load(config);
+        doc.Descendants("add").Single(e => (string)e.Attribute("key") == "ProgramPath").SetAttributeValue("value", "ProgramStandIn.sh");
         if (key != null)
-        {
-            string config = Path.Combine(dir, "VirtualTraderStub.exe.config");
-            XDocument doc = XDocument.Load(config);
             doc.Descendants("add").Single(e => (string)e.Attribute("key") == key).SetAttributeValue("value", value);
-            doc.Save(config);
-        }
+        doc.Save(config);
         return dir;
     }
 

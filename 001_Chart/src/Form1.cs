@@ -206,6 +206,9 @@ namespace Chart
 		[STAThread]
 		static void Main()
 		{
+			// Mono reads the <defaultProxy> setting at the first web request and no longer finds it
+			// once System.Web has been used (the payment page), so it is read before anything else.
+			System.Net.WebRequest.DefaultWebProxy.ToString();
 			Application.Run(new Form1());
 		}
 
@@ -316,12 +319,12 @@ namespace Chart
 
 		private void chartOptions1_DrawHorizontalLineClicked(object sender, System.EventArgs e)
 		{
-			chartCtrl1.IsDrawingResitanceLine = true;
+			chartCtrl1.IsDrawingResitanceLine = _isChartShown;
 		}
 
 		private void chartOptions1_DrawLineClicked(object sender, System.EventArgs e)
 		{
-			chartCtrl1.IsDrawingLine = true;
+			chartCtrl1.IsDrawingLine = _isChartShown;
 		}
 
 		private void chartOptions1_RemoveLastLineClicked(object sender, System.EventArgs e)

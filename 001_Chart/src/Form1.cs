@@ -219,7 +219,7 @@ namespace Chart
 			cmbType.SelectedIndex = 0;
 			LoadSymbolListBox();
 			Manager.ContactWebService(this, true);
-			CheckFeatures();
+			showFeatures();
 			refreshViews();
 		}
 
@@ -236,6 +236,11 @@ namespace Chart
 		public void CheckFeatures()
 		{
 			Manager.ContactWebService(this, false);
+			showFeatures();
+		}
+
+		private void showFeatures()
+		{
 			menuRegister.Visible = !Manager.IsFeaturesEnabled;
 		}
 

@@ -43,8 +43,8 @@ namespace Chart
 				ManageRegistrationWebService webService = new ManageRegistrationWebService();
 				if (isStartUp)
 				{
-					webService.CreateFirstRecord(new MelneDor.CreateFirstRecordCompletedEventHandler(firstRecordCompleted));
-					webService.ProgramUsage(new MelneDor.ProgramUsageCompletedEventHandler(programUsageCompleted));
+					webService.CreateFirstRecord(new MelneDor.CreateFirstRecordCompletedEventHandler(webServiceCompleted));
+					webService.ProgramUsage(new MelneDor.ProgramUsageCompletedEventHandler(webServiceCompleted));
 				}
 				IsFeaturesEnabled = webService.HasPayed();
 				IsWebServiceConnected = true;
@@ -56,12 +56,7 @@ namespace Chart
 			owner.Cursor = cursor;
 		}
 
-		private static void firstRecordCompleted(object sender, MelneDor.CreateFirstRecordCompletedEventArgs e)
-		{
-			IsWebServiceConnected = e.Error == null;
-		}
-
-		private static void programUsageCompleted(object sender, MelneDor.ProgramUsageCompletedEventArgs e)
+		private static void webServiceCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
 		{
 			IsWebServiceConnected = e.Error == null;
 		}

@@ -1,7 +1,9 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using InputOutputLib;
 using StockLib;
 using Xunit;
@@ -59,6 +61,20 @@ public class StockLibTests
         Assert.Equal(new[] { "2025-03-31 10 15 8 14 600", "2025-04-07 14 16 13 15 400" }, Bars(converter.GetWeekData(3)));
         Assert.Equal(new[] { "2025-03-31 10 13 9 12 300" }, Bars(converter.GetWeekData(1)));
         Assert.Equal(new[] { "2025-03-01 10 12 9 11 100", "2025-04-01 11 16 8 15 900" }, Bars(converter.GetMonthData(3)));
+
+        var dear = new ArrayList { P("2026-03-02", 1500, 1512, 1490, 1500, 1), P("2026-03-03", 1500, 1510, 1495, 1505, 1) };
+        Assert.Equal(new[] { "2026-03-02 1500 1512 1490 1505 2" }, Bars(new StockDataConverter(dear).GetWeekData(1)));
+
+        // Under a day-first culture too; on a thread of its own, since the fault made it loop forever.
+        ArrayList months = null;
+        var thread = new Thread(() =>
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
+            months = converter.GetMonthData(3);
+        }) { IsBackground = true };
+        thread.Start();
+        Assert.True(thread.Join(TimeSpan.FromSeconds(10)), "GetMonthData did not return under en-GB");
+        Assert.Equal(new[] { "2025-03-01 10 12 9 11 100", "2025-04-01 11 16 8 15 900" }, Bars(months));
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Chart;
@@ -87,13 +88,21 @@ public class TradingTests
             Assert.Equal(200, Manager.Positions.GetPosition("BOLT", OrderAction.Buy).Shares);
             double cash = 100000 - 6781 - 10424 + 6950 - 3450 + 0.25 * 50 - 4 * Manager.Fee;
             Assert.Equal(cash, Manager.Balance.BalanceGet, 1);
-            Assert.Equal(2, Manager.History.Records.Count);
+            Assert.Equal(6, Manager.History.Records.Count);
 
             DataTable positions = (DataTable)Ui.Find<DataGridView>(form, "gridPositions").DataSource;
             Assert.Equal(new[] { "ACME 50", "BOLT 200" }, positions.Rows.Cast<DataRow>().Select(r => r["Symbol"] + " " + r["Qty"]).OrderBy(r => r));
             Assert.Equal("Date: " + new DateTime(2026, 3, 5).ToShortDateString(), Ui.Find<Label>(form, "lblDate").Text);
             Assert.Equal("Balance: " + Manager.Balance.GetBalanceFormat(), Ui.Find<Label>(form, "lblBalance").Text);
             Assert.Equal("Net Worth: " + Manager.Balance.GetNetWorthFormat(), Ui.Find<Label>(form, "lblNetWorth").Text);
+
+            // A buy limit that the cash can't pay for fails when it would fill and changes nothing.
+            Assert.Equal("Order Submitted", Submit(form, OrderAction.Buy, OrderType.Limit, 5000, 53.2f));
+            float before = Manager.Balance.BalanceGet;
+            nextDay.PerformClick();
+            Assert.Equal(before, Manager.Balance.BalanceGet);
+            Assert.Equal(200, Manager.Positions.GetPosition("BOLT", OrderAction.Buy).Shares);
+            Assert.Single(Manager.Orders);
         }
     }
 
@@ -103,13 +112,29 @@ public class TradingTests
         using (Form1 form = Ui.Start("ACME"))
         {
             Ui.Find<TabControl>(form, "tabControl1").SelectedIndex = 1;
-            Submit(form, OrderAction.Buy, OrderType.Stop, 10, 69f);
+            foreach (float stop in new[] { 69f, 69.5f, 70f })
+                Submit(form, OrderAction.Buy, OrderType.Stop, 10, stop);
             ctrlOpenOrders openOrders = Ui.Find<ctrlOpenOrders>(form, "ctrlOpenOrders1");
             DataGrid grid = Ui.Get<DataGrid>(openOrders, "dataGrid1");
-            Assert.Equal(1, ((DataView)grid.DataSource).Count);
-            Ui.Get<Button>(openOrders, "btnCancel").PerformClick();
+            Button cancel = Ui.Get<Button>(openOrders, "btnCancel");
+            Rectangle shown = cancel.Bounds;
+            shown.Offset(openOrders.Location);
+            Assert.True(openOrders.Parent.ClientRectangle.Contains(shown), "Cancel Order is cut off");
+            Assert.Equal(3, ((DataView)grid.DataSource).Count);
+
+            // Click the last row, cancel it, then right-click the first.
+            Rectangle last = grid.GetCellBounds(2, 0), first = grid.GetCellBounds(0, 0);
+            Ui.Call(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, last.X + 2, last.Y + 2, 0));
+            Ui.Call(grid, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, last.X + 2, last.Y + 2, 0));
+            cancel.PerformClick();
+            Assert.Equal(new[] { 69f, 69.5f }, Manager.Orders.Cast<Order>().Select(o => o.PriceGet));
+            Ui.Call(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, first.X + 2, first.Y + 2, 0));
+
+            cancel.PerformClick();
+            cancel.PerformClick();
             Assert.Empty(Manager.Orders);
             Assert.Equal(0, ((DataView)grid.DataSource).Count);
+            cancel.PerformClick();
         }
     }
 

@@ -51,6 +51,11 @@ public class WindowsTests : IDisposable
             Click(stocks, "btnRemove");
             Assert.Equal(new[] { "ACME", "CRUX", "DYNA" }, main.Items.Cast<string>());
             Assert.Equal(new[] { "ACME", "CRUX", "DYNA" }, Manager.Symbols.Cast<string>());
+
+            Ui.Find<ListBox>(stocks, "lstStocks").SelectedItem = "DYNA";
+            Assert.Empty(Ui.Dismissing(() => Click(stocks, "btnRemove")));
+            Assert.Equal(new[] { "ACME", "CRUX" }, main.Items.Cast<string>());
+            Assert.Equal(new[] { "ACME", "CRUX" }, Manager.Symbols.Cast<string>());
         }
     }
 
@@ -72,6 +77,10 @@ public class WindowsTests : IDisposable
             RichTextBox box = Ui.Find<RichTextBox>(Ui.Find<ctrlHistory>(form, "ctrlHistory1"), "txtHistory");
             Assert.Equal(Color.Green.ToArgb(), ColorOf(box, dividend).ToArgb());
             Assert.Equal(Color.Red.ToArgb(), ColorOf(box, split).ToArgb());
+            DateTime start = Manager.StartDate;
+            string bought = start.ToShortDateString() + " " + start.ToShortTimeString() + " <Bought 10 shares of ACME at 67.81>";
+            Assert.Contains(bought, box.Text);
+            Assert.Equal(Color.Black.ToArgb(), ColorOf(box, bought).ToArgb());
 
             Color windowDividend = Color.Empty, windowSplit = Color.Empty;
             Assert.Equal(new[] { "FormHistory" }, Ui.Dismissing(

@@ -259,6 +259,8 @@ namespace Chart
 
 				_actionPrice = price ;
 
+				BrokerCheck.SubtractBalance( _order, price ) ;
+
 				Position position = GetPosition( _stockPoint.date, _order.SymbolGet,
 												  price ) ;
 				position.SharesAdd( _order.Shares, price ) ;

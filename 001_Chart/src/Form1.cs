@@ -171,7 +171,7 @@ namespace Chart
 			// 
 			this.tabControl1.Location = new System.Drawing.Point(312, 436);
 			this.tabControl1.Name = "tabControl1";
-			this.tabControl1.Size = new System.Drawing.Size(664, 300);
+			this.tabControl1.Size = new System.Drawing.Size(664, 326);
 			this.tabControl1.TabPages.AddRange(new System.Windows.Forms.TabPage[] {this.tabPositions, this.tabOrders, this.tabHistory});
 			this.gridPositions.AllowUserToAddRows = false;
 			this.gridPositions.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -185,7 +185,7 @@ namespace Chart
 			// 
 			// Form1
 			// 
-			this.ClientSize = new System.Drawing.Size(984, 744);
+			this.ClientSize = new System.Drawing.Size(984, 770);
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {this.lstSymbols, this.chartCtrl1, this.chartOptions1, this.groupBoxOrder, this.tabControl1});
 			this.Menu = this.mainMenu1;
 			this.Name = "Form1";
@@ -284,6 +284,7 @@ namespace Chart
 			{
 				Order order = new Order(_symbol, (OrderAction)cmbAction.SelectedItem, orderType, shares, price);
 				lblStatus.Text = new ProcessOrders().ProcessSingleOrder(order);
+				Manager.History.Add(Manager.IncrStocks.CurrentDate, lblStatus.Text);
 				refreshViews();
 			}
 		}

@@ -139,6 +139,8 @@ namespace Chart
             // Clearing DataSource first makes the ListBox rebind. Assigning the same list object
             // again would not refresh the items shown.
             this.lstStocks.DataSource = null;
+            // Brings the list's binding position back inside a list that has just shrunk.
+            ((CurrencyManager)this.BindingContext[Manager.Symbols]).Refresh();
             this.lstStocks.DataSource = Manager.Symbols;
         }
 

@@ -147,13 +147,15 @@ namespace Chart
 			// show orders in that list's order.
 			int currentRowIndex = dataGrid1.CurrentRowIndex ;
 
-			if ( currentRowIndex == -1 )
+			if ( currentRowIndex == -1 || Manager.Orders.Count == 0 )
 			{
 				return ;
 			}
+			// Mono's grid keeps the row selected after rebinding; a removed row must not stay so.
+			dataGrid1.UnSelect( currentRowIndex ) ;
 			Manager.Orders.RemoveAt( currentRowIndex ) ;
 
-			displayGrid() ;
+			LoadGrid() ;
 		}
 
 		private void modifyOrder()

@@ -65,9 +65,7 @@ namespace StockLib
 			// The first day of the range sets open; the last day read sets close.
 			DateTime currentDate = ((StockPoint)stockPoints[pos]).date;
 			stockPoint.open = ((StockPoint)stockPoints[pos]).open;
-			// Starting low at 999 means prices above 999 in every day of the range leave low at
-			// 999.
-			float low = 999;
+			float low = float.MaxValue;
 			float high = 0;
 			float volume = 0;
 			float close = 0;
@@ -161,10 +159,7 @@ namespace StockLib
 		}
 		private DateTime getFirstOfMonth(DateTime enterDate)
 		{
-			// Builds a month/day/year string, so parsing depends on the current culture reading
-			// that order.
-			string firstDateStr = enterDate.Month + "/" + "1" + "/" + enterDate.Year;
-			return DateTime.Parse(firstDateStr);
+			return new DateTime(enterDate.Year, enterDate.Month, 1);
 		}
 		private DateTime getFirstOfNextMonth(DateTime enterDate)
 		{
@@ -183,8 +178,7 @@ namespace StockLib
 				enterMonthToUse = 1;
 				enterYearToUse = enterYear + 1;
 			}
-			string firstDateStr = enterMonthToUse + "/" + "1" + "/" + enterYearToUse.ToString();
-			DateTime firstOfMonth = DateTime.Parse(firstDateStr);
+			DateTime firstOfMonth = new DateTime(enterYearToUse, enterMonthToUse, 1);
 			return firstOfMonth;
 		}
 	}

@@ -30,6 +30,15 @@ public class ChartViewTests
         BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(object), typeof(MouseEventArgs) }, null)
         .Invoke(c, new object[] { c, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
 
+    // A preview drawn on a mouse move releases the bitmap it replaces.
+    static void Move(ChartCtrl c, int x, int y)
+    {
+        Bitmap before = Get<Bitmap>(c, "_drawingArea");
+        Call(c, "ChartCtrl_MouseMove", c, new MouseEventArgs(MouseButtons.None, 0, x, y, 0));
+        Assert.NotSame(before, Get<Bitmap>(c, "_drawingArea"));
+        Assert.Throws<System.ArgumentException>(() => before.Width);
+    }
+
     static int[] Pixels(ChartCtrl c)
     {
         Bitmap b = Get<Bitmap>(c, "_drawingArea");
@@ -89,6 +98,7 @@ public class ChartViewTests
             ArrayList lines = Get<ArrayList>(chart, "_trendLines");
             int first = Manager.GetStock("ACME").CurPos - 39; // the default 40 daily bars
             Press(form, "buttonHorizontalLine");
+            Move(chart, BarX(chart, 10), 90);
             Click(chart, BarX(chart, 10), 100);
             Assert.False(chart.IsDrawingResitanceLine);
             // Kept as a price and drawn back at the clicked height: ScaleY's round trip.
@@ -96,7 +106,7 @@ public class ChartViewTests
 
             Press(form, "buttonDrawLine");
             Click(chart, BarX(chart, 5), 120);
-            Call(chart, "ChartCtrl_MouseMove", chart, new MouseEventArgs(MouseButtons.None, 0, BarX(chart, 20), 80, 0));
+            Move(chart, BarX(chart, 20), 80);
             Click(chart, BarX(chart, 5), 200); // the anchor's bar again: ignored
             Assert.Single(lines);
             Click(chart, BarX(chart, 20), 80);

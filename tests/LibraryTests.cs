@@ -43,7 +43,8 @@ public class StockLibTests
         var bands = root.BollingerBandPoints(points, 1, 2, 2, 2f);
         Assert.Null(bands[0]);
         var band = (BollingerBandPoint)bands[1];
-        double sd = Math.Sqrt(Math.Pow(34.0 / 3 - 10, 2) + Math.Pow(34.0 / 3 - 11, 2));
+        // The deviation is taken over the same three closes as the mean.
+        double sd = Math.Sqrt((Math.Pow(34.0 / 3 - 10, 2) + Math.Pow(34.0 / 3 - 11, 2) + Math.Pow(34.0 / 3 - 13, 2)) / 2);
         Assert.Equal(34.0 / 3, band.Mean, 4);
         Assert.Equal(34.0 / 3 + 2 * sd, band.UpperBand, 4);
         Assert.Equal(34.0 / 3 - 2 * sd, band.LowerBand, 4);
@@ -65,16 +66,21 @@ public class StockLibTests
         var dear = new ArrayList { P("2026-03-02", 1500, 1512, 1490, 1500, 1), P("2026-03-03", 1500, 1510, 1495, 1505, 1) };
         Assert.Equal(new[] { "2026-03-02 1500 1512 1490 1505 2" }, Bars(new StockDataConverter(dear).GetWeekData(1)));
 
-        // Under a day-first culture too; on a thread of its own, since the fault made it loop forever.
-        ArrayList months = null;
+        // Under a day-first culture too, and weeks that start on a Saturday or a Sunday (Sunday
+        // belongs to the next Monday's week); on a thread of its own, since the faults made them
+        // loop forever.
+        var weekend = new ArrayList { P("2025-04-05", 1, 2, 1, 2, 1), P("2025-04-06", 2, 3, 2, 3, 1), P("2025-04-07", 3, 4, 3, 4, 1) };
+        ArrayList months = null, weeks = null;
         var thread = new Thread(() =>
         {
             Thread.CurrentThread.CurrentCulture = new CultureInfo("en-GB");
             months = converter.GetMonthData(3);
+            weeks = new StockDataConverter(weekend).GetWeekData(2);
         }) { IsBackground = true };
         thread.Start();
-        Assert.True(thread.Join(TimeSpan.FromSeconds(10)), "GetMonthData did not return under en-GB");
+        Assert.True(thread.Join(TimeSpan.FromSeconds(10)), "GetMonthData under en-GB or GetWeekData over a weekend did not return");
         Assert.Equal(new[] { "2025-03-01 10 12 9 11 100", "2025-04-01 11 16 8 15 900" }, Bars(months));
+        Assert.Equal(new[] { "2025-03-31 1 2 1 2 1", "2025-04-07 2 4 2 4 2" }, Bars(weeks));
     }
 
     [Fact]
@@ -228,6 +234,9 @@ public class DownloadTests
         int i = bolt.FindIndex(p => p.date == Start.AddDays(3));
         StockPoint prev = bolt[i - 1], cur = bolt[i];
         Assert.True(prev.close / cur.close / (prev.adjClose / cur.adjClose) > 1.1f);
+
+        // A symbol that fails to load ends the load instead of giving an empty stock.
+        Assert.Equal("No Data returned from Yahoo", Assert.Throws<Exception>(() => new StockData(Start, new ArrayList { "ACME", "NOPE" }, "d").LoadFromYahoo()).Message);
     }
 
     [Fact]

@@ -25,6 +25,9 @@ public class TradingTests
             Assert.NotNull(acme.GetDivPoint(new DateTime(2026, 3, 4)));
             Assert.True(Ui.Get<bool>(Ui.Find<ChartCtrl>(form, "chartCtrl1"), "_isGraph"));
             Assert.Equal("Last: " + current.close.ToString("#.00"), Ui.Find<Label>(form, "lblLast").Text);
+            // An unknown symbol has no price, neither at first nor after a known one.
+            GetPriceInfo info = new GetPriceInfo();
+            Assert.Equal(new[] { "", current.close.ToString("#.00"), "" }, new[] { "NOSUCH", "ACME", "NOSUCH" }.Select(info.GetClosedFormat));
         }
     }
 
@@ -112,7 +115,7 @@ public class TradingTests
         using (Form1 form = Ui.Start("ACME"))
         {
             Ui.Find<TabControl>(form, "tabControl1").SelectedIndex = 1;
-            foreach (float stop in new[] { 69f, 69.5f, 70f })
+            foreach (float stop in new[] { 69f, 69.5f, 70f, 68f })
                 Submit(form, OrderAction.Buy, OrderType.Stop, 10, stop);
             ctrlOpenOrders openOrders = Ui.Find<ctrlOpenOrders>(form, "ctrlOpenOrders1");
             DataGrid grid = Ui.Get<DataGrid>(openOrders, "dataGrid1");
@@ -120,6 +123,15 @@ public class TradingTests
             Rectangle shown = cancel.Bounds;
             shown.Offset(openOrders.Location);
             Assert.True(openOrders.Parent.ClientRectangle.Contains(shown), "Cancel Order is cut off");
+
+            // Sorted by price, as a click on its header does, the first row is the last order.
+            ((DataView)grid.DataSource).Sort = "Price";
+            Rectangle top = grid.GetCellBounds(0, 0);
+            Ui.Call(grid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, top.X + 2, top.Y + 2, 0));
+            Ui.Call(grid, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, top.X + 2, top.Y + 2, 0));
+            Assert.Equal(68f, (float)((DataView)grid.DataSource)[grid.CurrentRowIndex]["Price"]);
+            cancel.PerformClick();
+            Assert.Equal(new[] { 69f, 69.5f, 70f }, Manager.Orders.Cast<Order>().Select(o => o.PriceGet));
             Assert.Equal(3, ((DataView)grid.DataSource).Count);
 
             // Click the last row, cancel it, then right-click the first.
@@ -149,6 +161,13 @@ public class TradingTests
             Assert.Equal("Bought to Cover 5 shares of ACME at 67.81", Submit(form, OrderAction.BuyToCover, OrderType.Market, 5));
             Assert.Null(Manager.Positions.GetPosition("ACME", OrderAction.SellShort));
             Assert.Equal(10, Manager.Positions.GetPosition("ACME", OrderAction.Sell).Shares);
+
+            // Adding more shares than held on a later day averages the two prices.
+            Ui.Find<Button>(form, "btnNextDay").PerformClick();
+            Stock acme = Manager.GetStock("ACME");
+            float close = ((StockPoint)acme.StockPoints[acme.CurPos]).close;
+            Submit(form, OrderAction.Buy, OrderType.Market, 20);
+            Assert.Equal((10 * 67.81f + 20 * close) / 30, Manager.Positions.GetPosition("ACME", OrderAction.Buy).AvgPrice, 3);
         }
     }
 
@@ -162,8 +181,9 @@ public class TradingTests
         using (Form1 form = Ui.Start())
         {
             var points = new ArrayList();
+            // A dividend and a 2-for-1 split on the same day.
             foreach (int day in new[] { 2, 3 })
-                points.Add(new StockPoint { date = new DateTime(2026, 3, day), open = 10, high = 10, low = 10, close = 10, adjClose = 10, volume = 1, Pos = points.Count });
+                points.Add(new StockPoint { date = new DateTime(2026, 3, day), open = 10, high = 10, low = 10, close = 10f / (day - 1), adjClose = 10, volume = 1, Pos = points.Count });
             var dividends = new Hashtable { { new DateTime(2026, 3, 3), new DivPoint(new DateTime(2026, 3, 3), 1f) } };
             Manager.Stocks.Add("TEST", new Stock("TEST", points, dividends));
             Manager.Symbols.Add("TEST");
@@ -174,8 +194,20 @@ public class TradingTests
             nextDay.PerformClick();
             float cash = Manager.Balance.BalanceGet;
             Assert.Equal(100000f - 100f - Manager.Fee + 10f, cash, 2);
+            Position position = Manager.Positions.GetPosition("TEST", OrderAction.Buy);
+            Assert.Equal(20, position.Shares);
             nextDay.PerformClick();
+            // Nor is it processed again on the same day of a later month.
+            SplitsAdjust.AdjustPositions(new DateTime(2026, 4, 3));
             Assert.Equal(cash, Manager.Balance.BalanceGet);
+            Assert.Equal(20, position.Shares);
+
+            // A day order dated after the stock's current bar is dropped, not filled.
+            Assert.Equal("Order Submitted", Submit(form, OrderAction.Buy, OrderType.Stop, 1, 5f));
+            Manager.GetStock("TEST").CurPos = 0;
+            new ProcessOrders().Process();
+            Assert.Empty(Manager.Orders);
+            Assert.Equal(new object[] { cash, 20 }, new object[] { Manager.Balance.BalanceGet, position.Shares });
         }
     }
 

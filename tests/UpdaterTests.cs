@@ -48,7 +48,7 @@ public class UpdaterTests : IDisposable
     public void ManageFilesReadsTheManifestThatButtonSerializeWrites()
     {
         using (new StandIn(Server, 18081))
-            Assert.Equal("1 TestName True", RunInUpdaterDomain(_temp, SerializeAndRead));
+            Assert.Equal("1 TestName True True", RunInUpdaterDomain(_temp, SerializeAndRead));
     }
 
     [Fact]
@@ -92,6 +92,9 @@ public class UpdaterTests : IDisposable
     // updater's own VirtualTraderStub.exe.config in an AppDomain of its own.
     private static string RunInUpdaterDomain(string workDir, CrossAppDomainDelegate action)
     {
+        // Mono's GDI+ hands its token only to the AppDomain that starts it first, and one without
+        // it never releases an image; start it in the tests' own AppDomain before the updater's.
+        new System.Drawing.Bitmap(1, 1).Dispose();
         var setup = new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = Path.Combine(Bin, "VirtualTraderStub.exe.config") };
         AppDomain domain = AppDomain.CreateDomain("updater", null, setup);
         string cwd = Directory.GetCurrentDirectory();
@@ -120,10 +123,11 @@ public class UpdaterTests : IDisposable
         using (IDisposable form = (IDisposable)Activator.CreateInstance(form1))
             form1.GetMethod("buttonSerialize_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
         ManageFiles files = new ManageFiles();
-        files.DownLoadFiles(File.OpenRead("manafest.xml"));
+        // The entry has no URL, so its download fails, and that failure is passed on.
+        Exception failed = Record.Exception(() => files.DownLoadFiles(File.OpenRead("manafest.xml")));
         FileList list = (FileList)typeof(ManageFiles).GetField("_fileList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(files);
         MyFile file = list.MyFiles[0];
-        AppDomain.CurrentDomain.SetData("result", string.Format("{0} {1} {2}", list.MyFiles.Length, file.Name, DateTime.Now - file.LastUpdated < TimeSpan.FromMinutes(1)));
+        AppDomain.CurrentDomain.SetData("result", string.Format("{0} {1} {2} {3}", list.MyFiles.Length, file.Name, DateTime.Now - file.LastUpdated < TimeSpan.FromMinutes(1), failed is WebException));
     }
 
     // A temp copy of the updater's build output folder, with the program stand-in at ProgramPath

@@ -225,6 +225,7 @@ namespace Chart
 			// size.
 			if ( ! _isGraph )
 			{
+				graphicsPanel.Dispose() ;
 				return ;
 			}
 
@@ -235,6 +236,11 @@ namespace Chart
 
 			graphicsPanel.Dispose() ;
 			// This snapshot is taken after the full draw, for the mouse previews to restart from.
+			// The one it replaces is released.
+			if ( _orig_drawingArea != null )
+			{
+				_orig_drawingArea.Dispose() ;
+			}
 			_orig_drawingArea = (Bitmap)_drawingArea.Clone() ;
 		}
 
@@ -286,8 +292,12 @@ namespace Chart
 
 		private void clearBitMap()
 		{
-			// A new bitmap is made on every call, sized to the client area. A zero width or height
-			// makes the Bitmap constructor throw.
+			// A new bitmap is made on every call, sized to the client area, and the old one is
+			// released. A zero width or height makes the Bitmap constructor throw.
+			if ( _drawingArea != null )
+			{
+				_drawingArea.Dispose() ;
+			}
 			_drawingArea= new Bitmap(ClientRectangle.Width,  ClientRectangle.Height, PixelFormat.Format24bppRgb );
 			Graphics graphicsPanel = Graphics.FromImage( _drawingArea );
 			graphicsPanel.FillRectangle(Brushes.Cyan, ClientRectangle );
@@ -310,7 +320,8 @@ namespace Chart
 			if ( IsDrawingResitanceLine )
 			{
 				// Restarts from the clean chart and draws the horizontal preview at the pointer's
-				// height. Nothing is stored until the click.
+				// height. Nothing is stored until the click. The previous preview is released.
+				_drawingArea.Dispose() ;
 				_drawingArea = (Bitmap)_orig_drawingArea.Clone() ;
 
 				Graphics graphicsPanel = Graphics.FromImage( _drawingArea );
@@ -330,6 +341,7 @@ namespace Chart
 					stockPoint = _manageScreenView.GetPointByXPos( e.X ) ;
 					if ( stockPoint != null )
 					{
+						_drawingArea.Dispose() ;
 						_drawingArea = (Bitmap)_orig_drawingArea.Clone() ;
 
 						Graphics graphicsPanel = Graphics.FromImage( _drawingArea );

@@ -159,7 +159,7 @@ namespace Chart
 
 		/// <summary>
 		/// Reading this property changes the text box as a side effect. Unparsable text is replaced
-		/// with "50". Init instead gives average 1 a default of 20, so the two defaults differ.
+		/// with "20", average 1's default in Init.
 		/// </summary>
 		public int PeriodAvg1
 		{
@@ -172,7 +172,7 @@ namespace Chart
 				}
 				catch
 				{
-					period_avg = 50;
+					period_avg = 20;
 					this.txtPeriodAvg1.Text = period_avg.ToString();
 				}
 
@@ -182,8 +182,7 @@ namespace Chart
 
 
 		/// <summary>
-		/// Unparsable text is replaced with "20" in the text box. Init gives average 2 a default of
-		/// 50.
+		/// Unparsable text is replaced with "50" in the text box, average 2's default in Init.
 		/// </summary>
 		public int PeriodAvg2
 		{
@@ -196,7 +195,7 @@ namespace Chart
 				}
 				catch
 				{
-					period_avg = 20;
+					period_avg = 50;
 					this.txtPeriodAvg2.Text = period_avg.ToString();
 				}
 
@@ -703,7 +702,7 @@ namespace Chart
 			this.button1.TabIndex = 118;
 			this.button1.Text = "Redraw Graph";
 			this.button1.UseVisualStyleBackColor = false;
-			this.button1.MouseClick += new System.Windows.Forms.MouseEventHandler(this.btnRedraw_Click);
+			this.button1.Click += new System.EventHandler(this.btnRedraw_Click);
 			// 
 			// groupBox3
 			// 

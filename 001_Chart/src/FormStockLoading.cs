@@ -164,17 +164,17 @@ namespace Chart
 					// Invoke marshals the update onto the UI thread, since the controls must not
 					// be touched from this worker thread.
 					this.Invoke(myCallBack, new object[] {error});
-					try
-					{
-						// Undoes an Add that may have succeeded before a later step threw. Any
-						// failure here is ignored.
-						Manager.Stocks.Remove(_symbol);
-					}
-					catch
-					{
-					}
 				}
 				catch{}
+				try
+				{
+					// Undoes an Add that may have succeeded before a later step threw, also when
+					// the error could not be shown. Any failure here is ignored.
+					Manager.Stocks.Remove(_symbol);
+				}
+				catch
+				{
+				}
 			}
 
 		}
@@ -418,7 +418,9 @@ namespace Chart
 				Order currOrder = (Order) Manager.Orders[i];
 				StockLib.StockPoint stockPoint = getStockPoint(currOrder.SymbolGet);
 				removeOutDated(currOrder,stockPoint); 
-				processOrders(currOrder,stockPoint);
+				// An order removed as outdated is not filled.
+				if (Manager.Orders.Contains(currOrder))
+					processOrders(currOrder,stockPoint);
 			}
 		}
 	

@@ -13,8 +13,7 @@ namespace Chart
 		}
 
 		/// <summary>
-		/// For an unknown symbol, _stockPoint keeps the point from the previous call, or null on
-		/// the first call.
+		/// For an unknown symbol, _stockPoint is null.
 		/// </summary>
 		private void setStockPoint(string symbol)
 		{
@@ -23,12 +22,19 @@ namespace Chart
 			{
 				_stockPoint = (StockLib.StockPoint)stock.StockPoints[stock.CurPos];
 			}
+			else
+			{
+				_stockPoint = null;
+			}
 		}
 
 		public string GetClosedFormat(string symbol)
 		{
 			setStockPoint(symbol);
-			// "#.00" gives 12.5 as "12.50" and 0.5 as ".50", with no leading zero.
+			// "#.00" gives 12.5 as "12.50" and 0.5 as ".50", with no leading zero. An unknown
+			// symbol has no price: "".
+			if(_stockPoint == null)
+				return "";
 			return _stockPoint.close.ToString("#.00");
 		}
 

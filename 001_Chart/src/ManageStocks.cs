@@ -151,6 +151,11 @@ namespace Chart
                 // Symbols are stored upper-cased and trimmed, so " msft" and "MSFT" count as the
                 // same symbol in the check below.
                 string newSymbol = this.txtAddStock.Text.ToUpper().Trim();
+                // A blank text box adds nothing.
+                if(newSymbol.Length == 0)
+                {
+                    return;
+                }
                 if(Manager.Symbols.Contains(newSymbol))
                 {
                     // The catch below shows this message. The text box keeps its contents because

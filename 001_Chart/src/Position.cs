@@ -57,7 +57,8 @@ using System;
 		/// <summary>
 		/// Runs before _shares is updated, so _shares is still the old count. A same-direction add
 		/// gives a weighted average: 100 at 10 plus 50 at 13 is (1000+650)/150 = 11. A trade larger
-		/// than the holding, including one from zero, resets the average to the trade price.
+		/// than the holding in the other direction, including one from zero, resets the average to
+		/// the trade price.
 		/// </summary>
 		protected void adjustAveragePrice(int shares, float price)
 		{
@@ -69,8 +70,7 @@ using System;
 
 				_avgPrice = newAvg;
 			}
-
-			if(Math.Abs(shares) > Math.Abs(_shares))
+			else if(Math.Abs(shares) > Math.Abs(_shares))
 			{
 				_avgPrice = price;
 			}

@@ -30,7 +30,7 @@ namespace Chart
 			StockPoint curStockPoint = (StockPoint)stock.StockPoints[curPos];
 
 			//we only want to process stocks on the current day in the loop
-			if ((curStockPoint.date.Day - curDate.Day) != 0)
+			if (curStockPoint.date.Date != curDate.Date)
 				return;
 
 			StockPoint prevStockPoint = (StockPoint)stock.StockPoints[prevPos];
@@ -52,8 +52,8 @@ namespace Chart
 				msg = msg.Replace("[DIVIDEND]", dividend.ToString("##.00"));
 				Manager.History.AddDividendMessage(curStockPoint.date, msg);
 			}
-			
-			else  if (split > 1.1)
+
+			if (split > 1.1)
 			{
 				float newShares = split*position.Shares;
 				int newShares2 = (int)System.Math.Floor(newShares);

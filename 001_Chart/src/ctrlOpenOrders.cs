@@ -143,17 +143,18 @@ namespace Chart
 
 		private void cancelOrder()
 		{
-			// The grid row index is used directly as the Manager.Orders index, so the grid must
-			// show orders in that list's order.
+			// The grid may be sorted, so the row's place in the table, which is built in
+			// Manager.Orders order, gives the order's index.
 			int currentRowIndex = dataGrid1.CurrentRowIndex ;
 
 			if ( currentRowIndex == -1 || Manager.Orders.Count == 0 )
 			{
 				return ;
 			}
+			DataView dataView = (DataView)dataGrid1.DataSource ;
 			// Mono's grid keeps the row selected after rebinding; a removed row must not stay so.
 			dataGrid1.UnSelect( currentRowIndex ) ;
-			Manager.Orders.RemoveAt( currentRowIndex ) ;
+			Manager.Orders.RemoveAt( dataView.Table.Rows.IndexOf( dataView[currentRowIndex].Row ) ) ;
 
 			LoadGrid() ;
 		}

@@ -59,8 +59,7 @@ namespace InputOutputLib
       {
          ArrayList stockPoints = readFromYahoo(symbol);
 
-         // An empty list also covers failed loads, because LoadFromYahoo reports errors only
-         // through its return value, which is ignored here.
+         // A failed load throws in readFromYahoo; an empty list means the service had no rows.
          if (stockPoints.Count == 0) // no Data, throw exception
          {
              throw new Exception("No Data returned from Yahoo");
@@ -89,7 +88,9 @@ namespace InputOutputLib
 			ReaderFromNet rfn=new ReaderFromNet();
 
          // The request starts 200 days before the start date, giving earlier history to work from.
-         rfn.LoadFromYahoo(stockPoints, symbol, _startDate.AddDays(-200).ToString("MM/dd/yy"), DateTime.Now.ToString("MM/dd/yy"), _dateTypeString);
+         // A failed load throws, so no stock is made from empty or partial data.
+         if (rfn.LoadFromYahoo(stockPoints, symbol, _startDate.AddDays(-200).ToString("MM/dd/yy"), DateTime.Now.ToString("MM/dd/yy"), _dateTypeString) != "OK")
+            throw new Exception("No Data returned from Yahoo");
 
 			return stockPoints;
 		}
@@ -100,7 +101,8 @@ namespace InputOutputLib
 
 			ReaderFromNet rfn=new ReaderFromNet();
 
-         rfn.LoadDividendFromYahoo(dividendPoints, symbol, _startDate.AddDays(-200).ToString("MM/dd/yy"), DateTime.Now.ToString("MM/dd/yy"), _dateTypeString);
+         if (rfn.LoadDividendFromYahoo(dividendPoints, symbol, _startDate.AddDays(-200).ToString("MM/dd/yy"), DateTime.Now.ToString("MM/dd/yy"), _dateTypeString) != "OK")
+            throw new Exception("No Data returned from Yahoo");
 
          return dividendPoints;
 		}

@@ -115,8 +115,11 @@ namespace InputOutputLib
 			{
 				base.ReadInput(symbol,stockPoint, stockPoints);
 				
-				// The base reader keeps file order; reversing flips it.
+				// The base reader keeps file order; reversing flips it, and each Pos is set again
+				// to its new index.
 				stockPoints.Reverse();   //to correspond with the file from Vantage point
+				for(int i = 0; i < stockPoints.Count; i++)
+					((StockPoint)stockPoints[i]).Pos = i;
 			}
 			catch(Exception){ }
 		}
@@ -167,10 +170,16 @@ namespace InputOutputLib
 				Uri uri = new Uri(strURL);
 				System.Net.WebRequest req = System.Net.WebRequest.Create(uri);
 				System.Net.WebResponse resp = req.GetResponse();
-				StreamReader objStreamReader = new StreamReader(resp.GetResponseStream(), System.Text.Encoding.ASCII);
 				String strOutputStream;
-				strOutputStream = objStreamReader.ReadToEnd();
-				resp.Close();
+				try
+				{
+					StreamReader objStreamReader = new StreamReader(resp.GetResponseStream(), System.Text.Encoding.ASCII);
+					strOutputStream = objStreamReader.ReadToEnd();
+				}
+				finally
+				{
+					resp.Close();
+				}
 
 				string[] quotes =new string[0];
 				quotes=strOutputStream.Split('\n');
@@ -242,10 +251,16 @@ namespace InputOutputLib
             Uri uri = new Uri(strURL);
             System.Net.WebRequest req = System.Net.WebRequest.Create(uri);
             System.Net.WebResponse resp = req.GetResponse();
-            StreamReader objStreamReader = new StreamReader(resp.GetResponseStream(), System.Text.Encoding.ASCII);
             String strOutputStream;
-            strOutputStream = objStreamReader.ReadToEnd();
-            resp.Close();
+            try
+            {
+               StreamReader objStreamReader = new StreamReader(resp.GetResponseStream(), System.Text.Encoding.ASCII);
+               strOutputStream = objStreamReader.ReadToEnd();
+            }
+            finally
+            {
+               resp.Close();
+            }
 
             string[] quotes =new string[0];
             quotes=strOutputStream.Split('\n');

@@ -118,9 +118,9 @@ namespace StockLib
 			float runSum = 0;
 			float stdDev = 0;
 			int count = 0;
-			// Uses period closes, ending before curPos, and divides by count - 1; a period of 1
-			// divides by zero.
-			for(int i = start; i < end; i++)
+			// Uses the same period + 1 closes as the mean, through curPos, and divides by
+			// count - 1; a period of 0 divides by zero.
+			for(int i = start; i <= end; i++)
 			{
 				count++;
 				StockPoint stockPoint = (StockPoint)stockPoints[i];

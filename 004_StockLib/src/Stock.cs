@@ -16,11 +16,13 @@ namespace StockLib
 		public int CurPos{get{return _pos;} set{_pos = value;}}
 
 		/// <summary>
-		/// Lookup is by exact DateTime key, so the time part must match; a missing date returns
-		/// null.
+		/// Lookup is by exact DateTime key, so the time part must match; a missing date, or a
+		/// stock without a dividend table, returns null.
 		/// </summary>
 		public DivPoint GetDivPoint(DateTime date)
 		{
+			if(_divPoints == null)
+				return null;
 			return (DivPoint)_divPoints[date];
 		}
 

@@ -23,9 +23,9 @@ namespace StockLib
 				{
 					StockPoint stockStartPointOfWeek = (StockPoint)_stockDayPoints[pos];
 					StockPoint stockWeekPoint = new StockPoint();
-					// The week ends before the day after Friday, so Saturday data of the same week
-					// still falls in the bar.
-					pos = this.getStockPointFromRange(_stockDayPoints, pos, endPos, stockWeekPoint, this.getFridayOfWeek(stockStartPointOfWeek.date).AddDays(1));
+					// The week ends before the Sunday after Friday, so Saturday data of the same
+					// week still falls in the bar.
+					pos = this.getStockPointFromRange(_stockDayPoints, pos, endPos, stockWeekPoint, this.getFridayOfWeek(stockStartPointOfWeek.date).AddDays(2));
 					// The bar is dated the Monday of its first day; a Sunday start gives the
 					// following Monday.
 					stockWeekPoint.date = this.getMondayOfWeek(stockStartPointOfWeek.date);
@@ -35,6 +35,7 @@ namespace StockLib
 			catch (Exception e)
 			{
 				Console.WriteLine(e.Message);
+				throw;
 			}
 			return stockWeekPoints;
 		}
@@ -56,6 +57,7 @@ namespace StockLib
 			catch (Exception e)
 			{
 				Console.WriteLine(e.Message);
+				throw;
 			}
 			return stockMonthPoints;
 		}
@@ -131,8 +133,8 @@ namespace StockLib
 			switch(enterDate.DayOfWeek)
 			{
 				case System.DayOfWeek.Sunday:
-					// Sunday maps back two days to the previous Friday.
-					daysToAdd = -2;
+					// Sunday maps forward to the next Friday, as it belongs to the next Monday's week.
+					daysToAdd = 5;
 					break;
 				case System.DayOfWeek.Saturday:
 					daysToAdd = -1;

@@ -35,8 +35,15 @@ namespace VirtualTraderStub
             settings.DtdProcessing = DtdProcessing.Ignore;
             settings.XmlResolver = null;
             XmlReader reader = XmlReader.Create(stream, settings);
-            _fileList = (FileList)serializer.Deserialize(reader);
-            stream.Close();            
+            try
+            {
+                _fileList = (FileList)serializer.Deserialize(reader);
+            }
+            finally
+            {
+                reader.Close();
+                stream.Close();
+            }
         }
 
         public void DownLoadFiles(Stream stream)
@@ -77,6 +84,8 @@ namespace VirtualTraderStub
             }
             catch (Exception)
             {
+                // A failed download is passed on, so the update is not taken as done.
+                throw;
             }
         }
 

@@ -9,10 +9,10 @@ namespace StockLib
 		public DateTime Date{get{return _date;} set{_date = value;}}
 		public float Dividend{get{return _dividend;} set{_dividend = value;}}
 
-		public DivPoint(DateTime date, float _dividend)
+		public DivPoint(DateTime date, float dividend)
 		{
 			this._date = date;
-			this._dividend = _dividend;
+			this._dividend = dividend;
 		}
 		/// <summary>
 		/// Fewer than two fields leaves the default date and a zero dividend rather than throwing.

@@ -47,7 +47,7 @@ namespace StockLib
 			{
 				float RS = up/down;
 				// With up 6 and down 2, RS is 3 and the result is 100 - 25 = 75.
-				rsi = 100 - (100/(float)(1 + RS));
+				rsi = 100 - (100/(1 + RS));
 			}
 			return rsi;
 		}
@@ -79,7 +79,7 @@ namespace StockLib
 				sum = sum + point.close;
 				count++;
 			}
-			average =  sum/(float)count;
+			average =  sum/count;
 			return average;
 		}
 
@@ -100,7 +100,6 @@ namespace StockLib
 			// A null entry in the result list stands for a position without enough history.
 			if(avg == -1 || stdDev == -1)
 				return null;
-			StockPoint stockPoint = (StockPoint)stockPoints[curPos];
 			BollingerBandPoint bollingerBandPoint = new BollingerBandPoint();
 			bollingerBandPoint.LowerBand = avg - (stdDev * factor);
 			bollingerBandPoint.UpperBand= avg + (stdDev * factor);
@@ -124,7 +123,7 @@ namespace StockLib
 			{
 				count++;
 				StockPoint stockPoint = (StockPoint)stockPoints[i];
-				runSum = runSum + ((float)Math.Pow(((float)avg - (float)stockPoint.close), 2));
+				runSum = runSum + ((float)Math.Pow((avg - stockPoint.close), 2));
 			}
 			stdDev = (float)Math.Sqrt(runSum/(count-1));
 			return stdDev;

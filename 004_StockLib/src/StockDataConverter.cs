@@ -156,8 +156,8 @@ namespace StockLib
 					break;
 			}
 			TimeSpan ts = TimeSpan.FromDays(daysToAdd);
-			DateTime monday = enterDate.Add(ts);
-			return monday;
+			DateTime friday = enterDate.Add(ts);
+			return friday;
 		}
 		private DateTime getFirstOfMonth(DateTime enterDate)
 		{

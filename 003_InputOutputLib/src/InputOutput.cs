@@ -181,8 +181,7 @@ namespace InputOutputLib
 					resp.Close();
 				}
 
-				string[] quotes =new string[0];
-				quotes=strOutputStream.Split('\n');
+				string[] quotes=strOutputStream.Split('\n');
 
 				// The service lists newest rows first; reversing puts the oldest first. After
 				// reversal the header line is last and the empty piece after the final newline is
@@ -262,8 +261,7 @@ namespace InputOutputLib
                resp.Close();
             }
 
-            string[] quotes =new string[0];
-            quotes=strOutputStream.Split('\n');
+            string[] quotes=strOutputStream.Split('\n');
 
             Array.Reverse(quotes);
 

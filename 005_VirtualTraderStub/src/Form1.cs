@@ -133,10 +133,10 @@ namespace VirtualTraderStub
 		{
 			try
 			{
-				string downLoader = ConfigurationManager.AppSettings["Downloader"];
+				string downLoaderFile = ConfigurationManager.AppSettings["Downloader"];
 				string path = String.Format("{0}\\{1}", 
 				Application.StartupPath, 
-				downLoader);
+				downLoaderFile);
 				Assembly dllAssembly = Assembly.LoadFile(path);
 //
 // Get all the classes in the assembly
@@ -157,10 +157,10 @@ namespace VirtualTraderStub
 						// create an instance of it and call its methods.
 						if(((IList)interfaces).Contains(typeof(IDownLoader)))
 						{
-							IDownLoader downLoader1;
-							downLoader1 = (IDownLoader)Activator.CreateInstance(type);
+							IDownLoader downLoader;
+							downLoader = (IDownLoader)Activator.CreateInstance(type);
 							Stream stream = getStream();
-							downLoader1.DownLoadFiles(stream);
+							downLoader.DownLoadFiles(stream);
 						}
 					} // End if (type.IsClass && !type.IsNotPublic)
 				} // End foreach (Type type in types)

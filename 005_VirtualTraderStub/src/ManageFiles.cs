@@ -130,10 +130,9 @@ namespace VirtualTraderStub
             set
             {
                 if (value == null) return;
-                MyFile[] fileCases = (MyFile[])value;
                 // clear the existing list and add all elements back
                 listFiles.Clear();
-                foreach (MyFile fileCase in fileCases)
+                foreach (MyFile fileCase in value)
                     listFiles.Add(fileCase);
 
             }

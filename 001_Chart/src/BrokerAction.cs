@@ -308,7 +308,7 @@ namespace Chart
 	}
 
 	/*************************************************
-	 * BuyStopBuy
+	 * BuyStop
 	 * *******************************************     */
 	public class BuyStop :BrokerAction
 	{

@@ -353,8 +353,7 @@ namespace Chart
 
 				// this.ChartLayout re-reads the radio buttons and also raises
 				// ChartLayoutSelectorChanged.
-				ChartLib.ChartOptions o = new ChartLib.ChartOptions (chkDisplayAvg1.Checked, period_avg1, chkDisplayAvg2.Checked, period_avg2, chkShowBand.Checked, period_band, this.ChartLayout, npoints, this.DateType);
-				return o;
+				return new ChartLib.ChartOptions (chkDisplayAvg1.Checked, period_avg1, chkDisplayAvg2.Checked, period_avg2, chkShowBand.Checked, period_band, this.ChartLayout, npoints, this.DateType);
 			}
 		}
 
@@ -988,9 +987,8 @@ namespace Chart
 		}
 
 		/// <summary>
-		/// This throws NullReferenceException when no GraphRefreshChanged handler is attached. The
-		/// Statistics page button is wired to this handler through MouseClick, so keyboard
-		/// activation of that button does not redraw.
+		/// This throws NullReferenceException when no GraphRefreshChanged handler is attached. Both
+		/// Redraw Graph buttons, on the Layout and Statistics pages, are wired to it.
 		/// </summary>
 		private void btnRedraw_Click(object sender, System.EventArgs e)
 		{

@@ -404,8 +404,7 @@ namespace Chart
 		{
 			ArrayList list = ((StockLib.Stock) Manager.Stocks[symbol]).StockPoints;
 			int curPos = ((StockLib.Stock) Manager.Stocks[symbol]).CurPos;
-			StockLib.StockPoint point = (StockLib.StockPoint) list[curPos];
-			return point;
+			return (StockLib.StockPoint) list[curPos];
 		}
 
 		public void Process()

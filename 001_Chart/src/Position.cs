@@ -133,13 +133,8 @@ using System;
 
 		public float Worth()
 		{
-
-			float worth;
-
 			// Short positions hold negative shares, so their worth is negative.
-			worth = getCurrentPrice() * _shares;
-
-			return worth;
+			return getCurrentPrice() * _shares;
 		}
 
 		public string Profit()

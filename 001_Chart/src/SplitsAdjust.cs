@@ -56,9 +56,8 @@ namespace Chart
 			if (split > 1.1)
 			{
 				float newShares = split*position.Shares;
-				int newShares2 = (int)System.Math.Floor(newShares);
 				
-				position.Shares = newShares2;
+				position.Shares = (int)System.Math.Floor(newShares);
 				position.IsSplit = true;
 
 				string msg = "STOCK SPLIT-Symbol [SYMBOL] had a split with a factor of [FACTOR]";
@@ -94,10 +93,10 @@ namespace Chart
 			float prevClose = prevStockPoint.close;
 			float prevAdj	= prevStockPoint.adjClose;
 
-			float close2Adj  = prevAdj/curAdj;
-			float close2Adj2 = prevClose/curClose;
+			float adjRatio  = prevAdj/curAdj;
+			float closeRatio = prevClose/curClose;
 
-			float split = close2Adj2/close2Adj;
+			float split = closeRatio/adjRatio;
 			return split;
 		}
 
